@@ -63,6 +63,31 @@ namespace BrainVita.Tests
             return ((int)marble.GetValue(Grid.RowProperty), (int)marble.GetValue(Grid.ColumnProperty));
         }
 
+        private static void AssertMarblesShown(Page page, string[] marbles)
+        {
+            Assert.All(marbles.Select(name => Find<Ellipse>(page, name)), marble =>
+            {
+                Assert.Equal(Visibility.Visible, marble.Visibility);
+                Assert.Equal(34, marble.Width);
+                Assert.Equal(34, marble.Height);
+            });
+        }
+
+        [Fact]
+        public void StartupShowsTheFullBoardWithNothingSelected()
+        {
+            App app = new App();
+            PlugIn.Start(app);
+
+            Page page = Assert.IsType<Page>(app.RootVisual);
+            string[] marbles = Enumerable.Range(1, 32).Select(i => "marble" + i).ToArray();
+            AssertMarblesShown(page, marbles);
+            Assert.DoesNotContain((3, 3), marbles.Select(name => CellOf(page, name)));
+            Assert.Empty(ShownHighlighters(page));
+            Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResetButton").Visibility);
+            Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResultBlock").Visibility);
+        }
+
         [Fact]
         public void SelectMarksTheMarbleAndItsTargetsAndClearsEarlierMarks()
         {
@@ -133,12 +158,7 @@ namespace BrainVita.Tests
             Click(page, "ResetButton");
 
             Assert.Equal(firstCells, marbles.Select(name => CellOf(page, name)).ToArray());
-            Assert.All(marbles.Select(name => Find<Ellipse>(page, name)), marble =>
-            {
-                Assert.Equal(Visibility.Visible, marble.Visibility);
-                Assert.Equal(34, marble.Width);
-                Assert.Equal(34, marble.Height);
-            });
+            AssertMarblesShown(page, marbles);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResultBlock").Visibility);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResetButton").Visibility);
 

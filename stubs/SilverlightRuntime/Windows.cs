@@ -1,7 +1,6 @@
 // Stand-in for the System.Windows namespace of the Silverlight runtime: the element base classes,
 // their plain-valued properties, Application and the parts of the browser plug-in that start an
 // application and pass a left click to an element. No drawing, no layout.
-using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 
