@@ -22,6 +22,8 @@ namespace BrainVita.Tests
             "marble30>highLighter24", "marble23>highLighter23", "marble23>highLighter31",
         };
 
+        private static readonly string[] Marbles = Enumerable.Range(1, 32).Select(i => "marble" + i).ToArray();
+
         private static Page Start()
         {
             App app = new App();
@@ -63,9 +65,9 @@ namespace BrainVita.Tests
             return ((int)marble.GetValue(Grid.RowProperty), (int)marble.GetValue(Grid.ColumnProperty));
         }
 
-        private static void AssertMarblesShown(Page page, string[] marbles)
+        private static void AssertMarblesShown(Page page)
         {
-            Assert.All(marbles.Select(name => Find<Ellipse>(page, name)), marble =>
+            Assert.All(Marbles.Select(name => Find<Ellipse>(page, name)), marble =>
             {
                 Assert.Equal(Visibility.Visible, marble.Visibility);
                 Assert.Equal(34, marble.Width);
@@ -80,9 +82,8 @@ namespace BrainVita.Tests
             PlugIn.Start(app);
 
             Page page = Assert.IsType<Page>(app.RootVisual);
-            string[] marbles = Enumerable.Range(1, 32).Select(i => "marble" + i).ToArray();
-            AssertMarblesShown(page, marbles);
-            Assert.DoesNotContain((3, 3), marbles.Select(name => CellOf(page, name)));
+            AssertMarblesShown(page);
+            Assert.DoesNotContain((3, 3), Marbles.Select(name => CellOf(page, name)));
             Assert.Empty(ShownHighlighters(page));
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResetButton").Visibility);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResultBlock").Visibility);
@@ -148,8 +149,7 @@ namespace BrainVita.Tests
         public void ResetPutsEveryMarbleBackAndStartsTheCountAgain()
         {
             Page page = Start();
-            string[] marbles = Enumerable.Range(1, 32).Select(i => "marble" + i).ToArray();
-            var firstCells = marbles.Select(name => CellOf(page, name)).ToArray();
+            var firstCells = Marbles.Select(name => CellOf(page, name)).ToArray();
             foreach (string jump in WinningGame.Take(3))
             {
                 Jump(page, jump);
@@ -157,8 +157,8 @@ namespace BrainVita.Tests
 
             Click(page, "ResetButton");
 
-            Assert.Equal(firstCells, marbles.Select(name => CellOf(page, name)).ToArray());
-            AssertMarblesShown(page, marbles);
+            Assert.Equal(firstCells, Marbles.Select(name => CellOf(page, name)).ToArray());
+            AssertMarblesShown(page);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResultBlock").Visibility);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResetButton").Visibility);
 
