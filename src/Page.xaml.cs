@@ -513,12 +513,17 @@ namespace BrainVita
         /// </summary>
         private void highLighter_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // The reset button appears once the first move has been made.
-            this.ResetButton.Visibility = System.Windows.Visibility.Visible;
             Ellipse ClickedHighlighter = (Ellipse)sender;
             int EllipseRow = -1;
             int EllipseCol = -1;
             GetEllipsePosition(ClickedHighlighter, ref EllipseRow, ref EllipseCol, this.HighlighterPositions);
+            // The selected marble's own orange mark is no target hole: a click on it makes no jump.
+            if (this.MarblePositions[EllipseRow, EllipseCol] != null)
+            {
+                return;
+            }
+            // The reset button appears once the first move has been made.
+            this.ResetButton.Visibility = System.Windows.Visibility.Visible;
             // Must run before HideHighlighters, since it finds the selected marble through which
             // highlighters are visible.
             Ellipse MarbleToMove = GetMarbleToMove(EllipseRow, EllipseCol);

@@ -108,7 +108,12 @@ namespace BrainVita.Tests
         {
             Page page = Start();
 
-            Jump(page, "marble5>highLighter33");
+            Click(page, "marble5");
+            // The selected marble's own ring is no target: it makes no jump and keeps the marks.
+            Click(page, "highLighter5");
+            Assert.Equal((1, 3), CellOf(page, "marble5"));
+            Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "ResetButton").Visibility);
+            Click(page, "highLighter33");
 
             Assert.Equal((3, 3), CellOf(page, "marble5"));
             Assert.Equal(Visibility.Collapsed, Find<UIElement>(page, "marble10").Visibility);
