@@ -318,13 +318,13 @@ namespace BrainVita
         private static void AnimateMarble(FrameworkElement marble, Storyboard storyboard, TimeSpan BeginTime)
         {
             // SpeedRatio 3 plays the 0.5 second growth in about a sixth of a second.
-            DoubleAnimation doubleAnimation = new DoubleAnimation() { From = 0, To = 34, SpeedRatio = 3, Duration = new Duration(TimeSpan.FromSeconds(.5)), BeginTime = BeginTime }; ;
+            DoubleAnimation doubleAnimation = new DoubleAnimation() { From = 0, To = 34, SpeedRatio = 3, Duration = new Duration(TimeSpan.FromSeconds(.5)), BeginTime = BeginTime };
 
             Storyboard.SetTarget(doubleAnimation, marble);
             Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath("Height"));
             storyboard.Children.Add(doubleAnimation);
 
-            doubleAnimation = new DoubleAnimation() { From = 0, To = 34, SpeedRatio = 3, Duration = new Duration(TimeSpan.FromSeconds(.5)), BeginTime = BeginTime }; ;
+            doubleAnimation = new DoubleAnimation() { From = 0, To = 34, SpeedRatio = 3, Duration = new Duration(TimeSpan.FromSeconds(.5)), BeginTime = BeginTime };
 
             Storyboard.SetTarget(doubleAnimation, marble);
             Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath("Width"));
