@@ -152,39 +152,34 @@ namespace BrainVita
             // The orange mark on the selected marble's own cell is what GetMarbleToMove later
             // looks for to know which marble jumps.
             this.HighlighterPositions[Row, Col].Visibility = System.Windows.Visibility.Visible;
-            Color color = new Color() {A=255, R=223, G=112, B=23 };
-            this.HighlighterPositions[Row, Col].Fill = new SolidColorBrush(color);
+            this.HighlighterPositions[Row, Col].Fill = new SolidColorBrush(new Color() { A = 255, R = 223, G = 112, B = 23 });
 
             //check for a valid position to the bottom
             if (IsValidPosition(Row, Col, Row + 2, Col))
             {
                 this.HighlighterPositions[Row + 2, Col].Visibility = System.Windows.Visibility.Visible;
-                Color color2 = new Color() { A = 255, R = 177, G = 227, B = 219 };
-                this.HighlighterPositions[Row + 2, Col].Fill = new SolidColorBrush(color2);
+                this.HighlighterPositions[Row + 2, Col].Fill = new SolidColorBrush(new Color() { A = 255, R = 177, G = 227, B = 219 });
             }
 
             //check for a valid position to the right
             if (IsValidPosition(Row, Col, Row, Col + 2))
             {
                 this.HighlighterPositions[Row, Col + 2].Visibility = System.Windows.Visibility.Visible;
-                Color color3 = new Color() { A = 255, R = 177, G = 227, B = 219 };
-                this.HighlighterPositions[Row, Col + 2].Fill = new SolidColorBrush(color3);
+                this.HighlighterPositions[Row, Col + 2].Fill = new SolidColorBrush(new Color() { A = 255, R = 177, G = 227, B = 219 });
             }
 
             //check for a valid position to the top
             if (IsValidPosition(Row, Col, Row - 2, Col))
             {
                 this.HighlighterPositions[Row - 2, Col].Visibility = System.Windows.Visibility.Visible;
-                Color color4 = new Color() { A = 255, R = 177, G = 227, B = 219 };
-                this.HighlighterPositions[Row - 2, Col].Fill = new SolidColorBrush(color4);
+                this.HighlighterPositions[Row - 2, Col].Fill = new SolidColorBrush(new Color() { A = 255, R = 177, G = 227, B = 219 });
             }
 
             //check for a valid position to the left
             if (IsValidPosition(Row, Col, Row, Col - 2))
             {
                 this.HighlighterPositions[Row, Col  - 2].Visibility = System.Windows.Visibility.Visible;
-                Color color5 = new Color() { A = 255, R = 177, G = 227, B = 219 };
-                this.HighlighterPositions[Row, Col - 2].Fill = new SolidColorBrush(color5);
+                this.HighlighterPositions[Row, Col - 2].Fill = new SolidColorBrush(new Color() { A = 255, R = 177, G = 227, B = 219 });
             }
         }
 
